@@ -325,11 +325,7 @@ namespace CyreTro
         /// <returns></returns>
         public static string GetConfigPath()
         {
-            string p = System.Reflection.Assembly.GetExecutingAssembly().CodeBase;
-            int k = p.LastIndexOf('/');
-            p = p.Substring(8, k - 8);
-            p = p.Replace('/', '\\');
-            if (!p.EndsWith("\\")) p = p + @"\";
+            string p = Utilities.GetDllPath();
             p = p + @"Config.ini";
             return p;
         }

@@ -1,4 +1,3 @@
-using CZStudio.CommonLibrary.ErrorHandle;
 
 namespace CyreTro
 {

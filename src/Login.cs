@@ -6,7 +6,6 @@ using System.Data;
 using System.Windows.Forms;
 
 using CZStudio.CommonLibrary.GeneralLibrary;
-using CZStudio.CommonLibrary.GeneralLibrary.FTP;
 using CZStudio.CommonLibrary.GeneralLibrary.Net;
 using CZStudio.CommonLibrary.GeneralLibrary.Security;
 using CZStudio.CommonLibrary.GeneralLibrary.Serializer;
@@ -46,7 +45,7 @@ namespace CyreTro
                     }
                     else if (oDSRes == null || oDSRes.Tables.Count == 0 || oDSRes.Tables[0].Rows.Count == 0)
                     {
-                        str_SQL = "DELETE FROM BASE_USER WHERE USER_NO = '{0}'";
+                        str_SQL = "DELETE FROM BASE_USERS WHERE USER_NO = '{0}'";
                         str_SQL = string.Format(str_SQL, SqlText(AppInstance.Login_UserNo));
                         AppInstance.localdb.dbobj.ExecuteSQL(str_SQL);
 
@@ -185,7 +184,7 @@ namespace CyreTro
                 return false;
             }
 
-            str_Info = NetDESHelper.ToDESDecrypt(str_Info, "");
+            str_Info = NetDESHelper.ToDESDecrypt(str_Info, "CHANGEME");
             List<string> lstInfo = new List<string>(str_Info.Split(new char[] { ';' }));
 
             foreach (string str in lstMac)

@@ -1,5 +1,4 @@
 using System;
-using CZStudio.CommonLibrary.ErrorHandle;
 using System.IO;
 using CZStudio.CommonLibrary.DataBaseService;
 using CZStudio.CommonLibrary.GeneralLibrary.Security;
@@ -32,9 +31,9 @@ namespace CyreTro
         string GetLoginInfoFilePath()
         {
             string _path = Utilities.GetDllPath();
-            if (!_path.EndsWith("\\"))
+            if (!_path.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
-                _path = _path + "\\";
+                _path = _path + Path.DirectorySeparatorChar;
             }
 
             _path = _path + "temp.tmp";

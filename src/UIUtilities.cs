@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using System.Data;
-using ZhCun.Utils;
 using CZStudio.CommonLibrary.DataBaseService;
 namespace CyreTro
 {

@@ -57,14 +57,10 @@ namespace CyreTro
         /// </summary>
         public static string GetDllPath()
         {
-            string path = Assembly.GetExecutingAssembly().CodeBase;
-            int first = 8;
-            int last = path.LastIndexOf('/');
-            path = path.Substring(first, last - first);
-            path = path.Replace('/', '\\');
-            if (!path.EndsWith("\\"))
+            string path = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath);
+            if (!path.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
-                path = path + "\\";
+                path = path + Path.DirectorySeparatorChar;
             }
             return path;
 
@@ -258,9 +254,8 @@ namespace CyreTro
         {
             try
             {
-                // GetDllPath already ends with a backslash, so this path contains a doubled
-                // separator, which Windows accepts.
-                string path = GetDllPath() + "\\Soltarel.SoftUpdate.exe";
+                // GetDllPath already ends with a separator.
+                string path = GetDllPath() + "Soltarel.SoftUpdate.exe";
                 if (!File.Exists(path))
                 {
                     return;
@@ -699,8 +694,7 @@ namespace CyreTro
                 if (!Login.LoginForRemote(ref text, ref textAuto))
                     throw new Exception(textAuto);
                 token = GetToken();
-                // The retry posts to AppInstance.UploadFileUrl, not to the url argument.
-                text2 = netUtil.PostForm(AppInstance.UploadFileUrl, items, AppInstance.Cookie, null, Encoding.UTF8, 1200000, token);
+                text2 = netUtil.PostForm(url, items, AppInstance.Cookie, null, Encoding.UTF8, 1200000, token);
                 if (string.IsNullOrEmpty(text2)) throw new Exception("请检查服务器是否正常！");
             }
             if (string.IsNullOrEmpty(text2))

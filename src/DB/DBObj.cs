@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 
-using MelmeBex.CommonLibrary.GeneralLibrary.Serializer;
-using MelmeBex.CommonLibrary.GeneralLibrary.Net;
-using MelmeBex.CommonLibrary.GeneralLibrary.Security;
+using CZStudio.CommonLibrary.GeneralLibrary.Serializer;
+using CZStudio.CommonLibrary.GeneralLibrary.Net;
+using CZStudio.CommonLibrary.GeneralLibrary.Security;
 
 
 namespace CyreTro.DB

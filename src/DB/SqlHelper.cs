@@ -1,8 +1,8 @@
 using System.Linq;
 using System.Windows.Forms;
 using System.Security.Cryptography;
-using MelmeBex.CommonLibrary.GeneralLibrary;
-using MelmeBex.CommonLibrary.DataBaseService;
+using CZStudio.CommonLibrary.GeneralLibrary;
+using CZStudio.CommonLibrary.DataBaseService;
 
 namespace CyreTro.DB
 {

@@ -1,0 +1,42 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace CyreTro.Dialog
+{
+    /// <summary>
+    /// 提示对话框（确定）
+    /// </summary>
+    public class FrmDialog : Form
+    {
+        /// <summary>
+        /// 确定按钮
+        /// </summary>
+        protected Button btnOK;
+
+        /// <summary>
+        /// 按钮面板
+        /// </summary>
+        protected FlowLayoutPanel pnlButtons;
+
+        public FrmDialog(string title, string msg)
+        {
+            Text = title;
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            StartPosition = FormStartPosition.CenterScreen;
+            MaximizeBox = false;
+            MinimizeBox = false;
+            ShowInTaskbar = false;
+            AutoSize = true;
+            AutoSizeMode = AutoSizeMode.GrowAndShrink;
+            MinimumSize = new Size(280, 0);
+
+            var lblMsg = new Label { Name = "lblMsg", Text = msg, AutoSize = true, MaximumSize = new Size(480, 0), Padding = new Padding(12), Dock = DockStyle.Top };
+            btnOK = new Button { Name = "btnOK", Text = "确定", DialogResult = DialogResult.OK };
+            pnlButtons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, Dock = DockStyle.Bottom, AutoSize = true, Padding = new Padding(6) };
+            pnlButtons.Controls.Add(btnOK);
+            Controls.Add(pnlButtons);
+            Controls.Add(lblMsg);
+            AcceptButton = btnOK;
+        }
+    }
+}
