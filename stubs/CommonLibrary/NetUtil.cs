@@ -53,10 +53,7 @@ namespace CZStudio.CommonLibrary.GeneralLibrary.Net
             request.Method = method;
             request.ContentType = contentType;
             byte[] body = encoding.GetBytes(data ?? string.Empty);
-            request.ContentLength = body.Length;
-            using (Stream stream = request.GetRequestStream())
-                stream.Write(body, 0, body.Length);
-            return Read(request, encoding, token);
+            return Send(request, body, encoding, token, null);
         }
 
         /// <summary>Sends the items as multipart/form-data, raising OnUploadProcess as the body goes out.</summary>
@@ -72,7 +69,11 @@ namespace CZStudio.CommonLibrary.GeneralLibrary.Net
                 if (item.FileContent == null)
                     Write(body, encoding.GetBytes(item.Value ?? string.Empty));
                 else
+                {
+                    // From the start each time, so that a retry sends the same content.
+                    if (item.FileContent.CanSeek) item.FileContent.Position = 0;
                     item.FileContent.CopyTo(body);
+                }
                 Write(body, encoding.GetBytes("\r\n"));
             }
             Write(body, encoding.GetBytes("--" + boundary + "--\r\n"));
@@ -83,19 +84,7 @@ namespace CZStudio.CommonLibrary.GeneralLibrary.Net
             if (headers != null)
                 foreach (KeyValuePair<string, string> header in headers)
                     request.Headers[header.Key] = header.Value;
-            byte[] bytes = body.ToArray();
-            request.ContentLength = bytes.Length;
-            using (Stream stream = request.GetRequestStream())
-            {
-                for (int sent = 0; sent < bytes.Length;)
-                {
-                    int count = Math.Min(8192, bytes.Length - sent);
-                    stream.Write(bytes, sent, count);
-                    sent += count;
-                    if (OnUploadProcess != null) OnUploadProcess(sent, bytes.Length);
-                }
-            }
-            return Read(request, encoding, token);
+            return Send(request, body.ToArray(), encoding, token, OnUploadProcess);
         }
 
         private static void Write(Stream stream, byte[] bytes)
@@ -116,11 +105,22 @@ namespace CZStudio.CommonLibrary.GeneralLibrary.Net
             return request;
         }
 
-        private static string Read(HttpWebRequest request, Encoding encoding, SingleToken token)
+        private static string Send(HttpWebRequest request, byte[] bytes, Encoding encoding, SingleToken token, UploadProcess progress)
         {
             HttpWebResponse response;
             try
             {
+                request.ContentLength = bytes.Length;
+                using (Stream stream = request.GetRequestStream())
+                {
+                    for (int sent = 0; sent < bytes.Length;)
+                    {
+                        int count = Math.Min(8192, bytes.Length - sent);
+                        stream.Write(bytes, sent, count);
+                        sent += count;
+                        if (progress != null) progress(sent, bytes.Length);
+                    }
+                }
                 response = (HttpWebResponse)request.GetResponse();
             }
             catch (WebException ex)
