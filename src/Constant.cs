@@ -150,7 +150,7 @@ namespace CyreTro
         {
             get
             {
-                return Utilities.GetDllPath() + "cadtmp\\";
+                return Utilities.GetDllPath() + "cadtmp" + System.IO.Path.DirectorySeparatorChar;
             }
         }
 

@@ -44,10 +44,10 @@ namespace CyreTro
         {
             Module m = Assembly.GetExecutingAssembly().GetModules()[0];
             string path = Path.GetDirectoryName(m.FullyQualifiedName);
-            // Callers append file names directly, so the path always ends with a backslash.
-            if (!path.EndsWith("\\"))
+            // Callers append file names directly, so the path always ends with a separator.
+            if (!path.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
-                path = path + "\\";
+                path = path + Path.DirectorySeparatorChar;
             }
             return path;
         }
@@ -479,9 +479,9 @@ namespace CyreTro
             for (int i = 0; i < bytes.Length; i++)
             {
                 byte b = bytes[i];
-                // Every UTF-8 byte is percent-encoded, including letters and digits, so "A" (0x41)
-                // becomes "%41".
-                stringBuilder.Append("%" + Convert.ToString(b, 16));
+                // Every UTF-8 byte is percent-encoded as two digits, including letters and digits,
+                // so "A" (0x41) becomes "%41" and a tab "%09".
+                stringBuilder.Append("%" + b.ToString("x2"));
             }
             return stringBuilder.ToString();
         }
