@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -26,13 +27,11 @@ namespace CyreTro.Dialog
             MaximizeBox = false;
             MinimizeBox = false;
             ShowInTaskbar = false;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            MinimumSize = new Size(280, 0);
 
-            var lblMsg = new Label { Name = "lblMsg", Text = msg, AutoSize = true, MaximumSize = new Size(480, 0), Padding = new Padding(12), Dock = DockStyle.Top };
+            var lblMsg = new Label { Name = "lblMsg", Text = msg, AutoSize = true, MaximumSize = new Size(480, 0), Location = new Point(12, 12) };
             btnOK = new Button { Name = "btnOK", Text = "确定", DialogResult = DialogResult.OK };
-            pnlButtons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, Dock = DockStyle.Bottom, AutoSize = true, Padding = new Padding(6) };
+            pnlButtons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, Dock = DockStyle.Bottom, Height = 36, Padding = new Padding(6, 4, 6, 4) };
+            ClientSize = new Size(Math.Max(280, lblMsg.PreferredSize.Width + 24), lblMsg.PreferredSize.Height + 24 + pnlButtons.Height);
             pnlButtons.Controls.Add(btnOK);
             Controls.Add(pnlButtons);
             Controls.Add(lblMsg);
