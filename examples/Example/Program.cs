@@ -37,7 +37,7 @@ namespace Example
             tree.ExpandAll();
             tree.NodeMouseDoubleClick += (s, e) => Utilities.MsgBox(Convert.ToString(e.Node.Tag));
 
-            var form = new Form { Text = "CyreTro - " + AppInstance.Login_UserName, Width = 480, Height = 360, MainMenuStrip = menu };
+            var form = new Form { Text = "CyreTro - " + AppInstance.Login_UserNo, Width = 480, Height = 360, MainMenuStrip = menu };
             form.Controls.Add(tree);
             form.Controls.Add(menu);
             Application.Run(form);

@@ -77,7 +77,7 @@ namespace CyreTro.DB
 
             sql = string.Format(sql, tableName, colName, where);
             DataSet ds = null;
-            if (dbobj.ExecuteSQL(sql, ref ds) && !dbobj.DataSetIsEmpty(ds, true))
+            if (dbobj.ExecuteSQL(sql, ref ds) && !dbobj.DataSetIsEmpty(ds, true) && ds.Tables[0].Rows[0][colName] != DBNull.Value)
                 return int.Parse(ds.Tables[0].Rows[0][colName].ToString());
             return 0;
         }

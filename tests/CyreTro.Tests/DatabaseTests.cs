@@ -24,6 +24,7 @@ namespace CyreTro.Tests
             Assert.True(db.DataIsExists("SYS_DATADIC", "DATADIC_NO = '0101'"));
             Assert.False(db.DataIsExists("SYS_DATADIC", "DATADIC_NO = '03'"));
             Assert.Equal(7, db.GetMaxNum("SYS_DATADIC", "ORDER_BY", "AND DATADIC_NO LIKE '01%'"));
+            Assert.Equal(0, db.GetMaxNum("SYS_DATADIC", "ORDER_BY", "AND GROUP_ID = 'NONE'"));
 
             // Only active entries, by prefix, in number order.
             DataTable dic = db.GetDictionary("01").Tables[0];
