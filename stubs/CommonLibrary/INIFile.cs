@@ -22,14 +22,13 @@ namespace CZStudio.CommonLibrary.GeneralLibrary.Text
             foreach (string raw in File.ReadAllLines(path, Encoding.UTF8))
             {
                 string line = raw.Trim();
-                if (line.StartsWith("[") && line.EndsWith("]"))
+                if (IsSection(line))
                 {
-                    inSection = string.Equals(line.Substring(1, line.Length - 2).Trim(), section, StringComparison.OrdinalIgnoreCase);
+                    inSection = IsSection(line, section);
                     continue;
                 }
-                int eq = line.IndexOf('=');
-                if (inSection && eq > 0 && string.Equals(line.Substring(0, eq).Trim(), key, StringComparison.OrdinalIgnoreCase))
-                    return line.Substring(eq + 1).Trim();
+                if (inSection && IsKey(line, key))
+                    return line.Substring(line.IndexOf('=') + 1).Trim();
             }
             return defaultValue;
         }
@@ -53,15 +52,14 @@ namespace CZStudio.CommonLibrary.GeneralLibrary.Text
             for (int i = 0; i < lines.Count; i++)
             {
                 string line = lines[i].Trim();
-                if (line.StartsWith("[") && line.EndsWith("]"))
+                if (IsSection(line))
                 {
                     if (inSection) break;
-                    inSection = string.Equals(line.Substring(1, line.Length - 2).Trim(), section, StringComparison.OrdinalIgnoreCase);
+                    inSection = IsSection(line, section);
                     if (inSection) sectionEnd = i + 1;
                     continue;
                 }
-                int eq = line.IndexOf('=');
-                if (inSection && eq > 0 && string.Equals(line.Substring(0, eq).Trim(), key, StringComparison.OrdinalIgnoreCase))
+                if (inSection && IsKey(line, key))
                 {
                     lines[i] = key + "=" + value;
                     File.WriteAllLines(path, lines.ToArray(), Encoding.UTF8);
@@ -76,6 +74,20 @@ namespace CZStudio.CommonLibrary.GeneralLibrary.Text
             }
             lines.Insert(sectionEnd, key + "=" + value);
             File.WriteAllLines(path, lines.ToArray(), Encoding.UTF8);
+        }
+
+        /// <summary>A trimmed line "[name]", of any section or, given one, of that section.</summary>
+        private static bool IsSection(string line, string section = null)
+        {
+            return line.StartsWith("[") && line.EndsWith("]")
+                && (section == null || string.Equals(line.Substring(1, line.Length - 2).Trim(), section, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>A trimmed line "key=value" of that key.</summary>
+        private static bool IsKey(string line, string key)
+        {
+            int eq = line.IndexOf('=');
+            return eq > 0 && string.Equals(line.Substring(0, eq).Trim(), key, StringComparison.OrdinalIgnoreCase);
         }
     }
 }
