@@ -389,8 +389,8 @@ namespace CyreTro
 
                 if (!AppInstance.localdb.DataIsExists("base_users", "USER_ID = '" + SqlText(AppInstance.Login_UserID) + "'"))
                 {
-                    str_SQL = "INSERT INTO BASE_USERS (USER_ID, USER_NO, USER_NAME, PASSWORD, DEPT_ID, DEPT_NAME, LOGIN_INFO, FUNCTION_CODE) VALUES ('{0}', '{1}', '{2}', '{3}', '{4}', '{5}', '{6}', '{7}')";
-                    str_SQL = string.Format(str_SQL, SqlText(AppInstance.Login_UserID), SqlText(AppInstance.Login_UserNo), SqlText(AppInstance.Login_UserName), str_Password, SqlText(AppInstance.Login_Dept_ID), SqlText(AppInstance.Login_Dept_Name), SqlText(strMacAddress), SqlText(AppInstance.Function_Code));
+                    str_SQL = "INSERT INTO BASE_USERS (USER_ID, USER_NO, USER_NAME, PASSWORD, DEPT_ID, DEPT_NAME, LOGIN_INFO, FUNCTION_CODE, ROLE_NO) VALUES ('{0}', '{1}', '{2}', '{3}', '{4}', '{5}', '{6}', '{7}', '{8}')";
+                    str_SQL = string.Format(str_SQL, SqlText(AppInstance.Login_UserID), SqlText(AppInstance.Login_UserNo), SqlText(AppInstance.Login_UserName), str_Password, SqlText(AppInstance.Login_Dept_ID), SqlText(AppInstance.Login_Dept_Name), SqlText(strMacAddress), SqlText(AppInstance.Function_Code), SqlText(AppInstance.Roles));
 
                     return AppInstance.localdb.dbobj.ExecuteSQL(str_SQL);
                 }

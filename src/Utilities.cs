@@ -292,12 +292,12 @@ namespace CyreTro
                 remark = remark.Replace("\r\n", "\n").Replace("\n", "\r\n");
             // Splitting on '\n' leaves a trailing '\r' on each row. FixedString strips it before
             // the row is appended again with a single "\r\n".
-            string[] Rows = remark.Split('\n');
+            string[] Rows = (remark ?? string.Empty).Split('\n');
             foreach (string TempRow in Rows)
             {
                 bool IsHaveExt = TempRow.EndsWith("-");
                 if (IsHaveExt)
-                    resultRemark = resultRemark + Utilities.FixedString(TempRow.Substring(1)) + "\r\n";
+                    resultRemark = resultRemark + Utilities.FixedString(TempRow.Substring(0, TempRow.Length - 1)) + "\r\n";
                 else
                     resultRemark = resultRemark + Utilities.FixedString(TempRow) + "\r\n";
             }
@@ -553,7 +553,7 @@ namespace CyreTro
             SingleToken token = GetToken();
             string returnValue = string.Empty;
             if (string.IsNullOrEmpty(contentType))
-                returnValue = NetUtil.PostData(url, data, encoding, ref AppInstance.Cookie, postMethod, "POST", timeOut, token);
+                returnValue = NetUtil.PostData(url, data, encoding, ref AppInstance.Cookie, "application/x-www-form-urlencoded", postMethod, timeOut, token);
             else
                 returnValue = NetUtil.PostData(url, data, encoding, ref AppInstance.Cookie, contentType, postMethod, timeOut, token);
             // An empty response throws, so callers never receive an empty string.
@@ -578,7 +578,7 @@ namespace CyreTro
                 }
                 token = GetToken();
                 if (string.IsNullOrEmpty(contentType))
-                    returnValue = NetUtil.PostData(url, data, encoding, ref AppInstance.Cookie, postMethod, "POST", timeOut, token);
+                    returnValue = NetUtil.PostData(url, data, encoding, ref AppInstance.Cookie, "application/x-www-form-urlencoded", postMethod, timeOut, token);
                 else
                     returnValue = NetUtil.PostData(url, data, encoding, ref AppInstance.Cookie, contentType, postMethod, timeOut, token);
                 if (string.IsNullOrEmpty(returnValue))

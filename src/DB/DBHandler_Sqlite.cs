@@ -32,7 +32,7 @@ namespace CyreTro.DB
             }
             finally
             {
-                if (!this.dbobj.IsConnected)
+                if (!this.IsConnected)
                     this.CloseDatabase();
             }
         }

@@ -65,7 +65,7 @@ namespace CyreTro.DB
         /// <summary>
         /// 删除本地用户
         /// </summary>
-        public const string con_dellocaluser = "DELETE FROM BASE_USER WHERE USER_NO = '{0}'";
+        public const string con_dellocaluser = "DELETE FROM BASE_USERS WHERE USER_NO = '{0}'";
 
         /// <summary>
         /// 登录

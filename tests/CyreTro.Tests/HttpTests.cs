@@ -36,6 +36,21 @@ namespace CyreTro.Tests
             Assert.Contains("\"status\":\"OK\"", reply);
             Assert.True(AppInstance.IsLogin);
             Assert.Equal(1, AppInstance.Cookie.Count);
+
+            // With no content type the form type is sent, and the method asked for.
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:18081/");
+            listener.Start();
+            var echo = System.Threading.Tasks.Task.Run(() =>
+            {
+                HttpListenerContext context = listener.GetContext();
+                byte[] body = Encoding.UTF8.GetBytes(context.Request.HttpMethod + " " + context.Request.ContentType);
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            });
+            Assert.Equal("PUT application/x-www-form-urlencoded", Utilities.PostData("http://127.0.0.1:18081/", "a=1", Encoding.UTF8, false, "", "PUT"));
+            echo.Wait();
+            listener.Close();
         }
 
         [Fact]

@@ -78,6 +78,7 @@ namespace CyreTro.Tests
             Assert.Equal("U1", AppInstance.Login_UserID);
             Assert.Equal("User One", AppInstance.Login_UserName);
             Assert.Equal("F0111,F0120", AppInstance.Function_Code);
+            Assert.Equal("R01,R02", AppInstance.Roles);
         }
 
         [Fact]

@@ -97,6 +97,8 @@ namespace CyreTro.Tests
         public void TextHelpers()
         {
             Assert.Equal("a\r\nb", Utilities.ParseRemark("a\nb\r\n\r\n"));
+            Assert.Equal("a\r\nb", Utilities.ParseRemark("a\nb-"));
+            Assert.Equal("", Utilities.ParseRemark(null));
             Assert.Equal("a", Utilities.FixedString("a\r\n\r\n"));
             Assert.Equal("a\n", Utilities.FixedString("a\n\r"));
             Assert.Equal("", Utilities.FixedString(null));
