@@ -454,7 +454,10 @@ namespace CyreTro
                 str = string.Format(str, new object[0]);
                 _imageGroup = (DataSet)AppInstance.localdb.Execute(str);
                 if (_imageGroup == null || _imageGroup.Tables.Count == 0)
+                {
+                    _imageGroup = null;
                     return null;
+                }
             }
             return _imageGroup.Tables[0];
         }

@@ -61,9 +61,8 @@ namespace CyreTro
                 return reType;
             }
 
-            // The indexer throws KeyNotFoundException when key is not a member name; it is not
-            // null-safe.
-            reType = dict[key];
+            // A key that is not a member name, or null, gives null.
+            dict.TryGetValue(key ?? string.Empty, out reType);
             return reType;
         }
 

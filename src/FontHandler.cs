@@ -18,7 +18,7 @@ namespace CyreTro
 			string size = IniHandler.ReadConfig("Setting", "FontSize");
 			bool ff = string.IsNullOrEmpty(size);
 			// Higher DPI gives a smaller size: at 96 DPI, 864/96 + 5 = 14; at 144 DPI, 6 + 5 = 11.
-			if (ff) { double @float = Math.Ceiling(864f / ctrl.CreateGraphics().DpiX + 5f); size = @float.ToString(); }
+			if (ff) { using (Graphics g = ctrl.CreateGraphics()) { double @float = Math.Ceiling(864f / g.DpiX + 5f); size = @float.ToString(); } }
 			Font font = new Font(ctrl.Font.Name, float.Parse(size), ctrl.Font.Style, ctrl.Font.Unit, ctrl.Font.GdiCharSet, ctrl.Font.GdiVerticalFont);
 
 			return font;

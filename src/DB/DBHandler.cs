@@ -54,10 +54,11 @@ namespace CyreTro.DB
         /// </summary>
         public void CloseDatabase()
         {
-            if (dbobj == null || !dbobj.IsConnected)
+            if (dbobj == null)
                 return;
 
-            dbobj.Close();
+            if (dbobj.IsConnected)
+                dbobj.Close();
 
             dbobj.Dispose();
 

@@ -362,7 +362,7 @@ namespace CyreTro.DB
         /// <summary>
         /// 根据产品ID查询出产品属性页面上所展示的信息
         /// </summary>
-        public const string select_con_getproductattrs = @"SELECT a.*, CASE REF_PRODUCT_ID WHEN NULL THEN NULL ELSE '0;0' END REF_PRICE FROM
+        public const string select_con_getproductattrs = @"SELECT a.*, CASE REF_PRODUCT_ID WHEN '' THEN NULL ELSE '0;0' END REF_PRICE FROM
 	(SELECT C.PRODUCT_ID,
 	       B.ATTR_GROUP_ID,
 	       B.ATTR_GROUP_NO,
@@ -420,7 +420,7 @@ namespace CyreTro.DB
         /// <summary>
         /// 根据产品ID查询出产品属性页面上所展示的信息
         /// </summary>
-        public const string select_con_getproductattrs_defaultvalue = @"SELECT a.*, CASE REF_PRODUCT_ID WHEN NULL THEN NULL ELSE '0;0' END REF_PRICE FROM
+        public const string select_con_getproductattrs_defaultvalue = @"SELECT a.*, CASE REF_PRODUCT_ID WHEN '' THEN NULL ELSE '0;0' END REF_PRICE FROM
 	(SELECT C.PRODUCT_ID,
 	       B.ATTR_GROUP_ID,
 	       B.ATTR_GROUP_NO,

@@ -70,7 +70,7 @@ namespace CyreTro.Tests
             Assert.Equal("标题", EnumUtilities.GetEnumDescriptionString(typeof(emEntityType), "Title"));
             Assert.Equal("Title", EnumUtilities.GetEnumStringForDescription(typeof(emEntityType), "标题"));
             Assert.Null(EnumUtilities.GetEnumStringForDescription(typeof(emEntityType), "none such"));
-            Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => EnumUtilities.GetEnumDescriptionString(typeof(emEntityType), "NoSuch"));
+            Assert.Null(EnumUtilities.GetEnumDescriptionString(typeof(emEntityType), "NoSuch"));
             // Members without a description show their own name.
             Assert.Equal(new[] { "None", "Local", "Remote" }, EnumUtilities.GetEnumDescription(typeof(emLoginMode)).Values);
             Assert.Equal(EnumUtilities.GetEnumDescription(typeof(emEntityType)).ToList(), EnumUtilities.GetEnumDescriptionList<emEntityType>());
