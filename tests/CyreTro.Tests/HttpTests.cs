@@ -41,7 +41,7 @@ namespace CyreTro.Tests
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:18081/");
             listener.Start();
-            var echo = System.Threading.Tasks.Task.Run(() =>
+            System.Threading.Tasks.Task.Run(() =>
             {
                 HttpListenerContext context = listener.GetContext();
                 byte[] body = Encoding.UTF8.GetBytes(context.Request.HttpMethod + " " + context.Request.ContentType);
@@ -49,7 +49,6 @@ namespace CyreTro.Tests
                 context.Response.Close();
             });
             Assert.Equal("PUT application/x-www-form-urlencoded", Utilities.PostData("http://127.0.0.1:18081/", "a=1", Encoding.UTF8, false, "", "PUT"));
-            echo.Wait();
             listener.Close();
         }
 
