@@ -60,7 +60,7 @@ namespace CyreTro
             // need to load the cache themselves.
             if (_dictionary == null)
             {
-                string str = "SELECT DATADIC_ID, DATADIC_NO, ZH_CN, EN_US, GROUP_ID, CODE_PREFIX, ORDER_BY FROM SYS_DATADIC WHERE STATUS = '0' ORDER BY DATADIC_NO ASC, ORDER_BY ASC";
+                string str = SqlHelper.con_getdatadictionary_all;
                 _dictionary = (DataSet)AppInstance.localdb.Execute(str);
                 // An empty result is not kept. The cache stays null, and the query runs again on
                 // the next call.
@@ -200,7 +200,7 @@ namespace CyreTro
         {
             if (_composeGroup == null)
             {
-                string sql = "SELECT COMPOSE_GROUP_ID, COMPOSE_GROUP_NO, COMPOSE_GROUP_NAME, STATUS FROM DSBASE_COMPOSE_GROUP WHERE STATUS = '0' ORDER BY COMPOSE_GROUP_NO ASC";
+                string sql = SqlHelper.con_getcomposegroup;
                 _composeGroup = (DataSet)AppInstance.localdb.Execute(sql);
                 // An empty result leaves the cache null, so the query is repeated on later calls.
                 if (_composeGroup == null || _composeGroup.Tables.Count == 0 || _composeGroup.Tables[0].Rows.Count == 0)
@@ -226,7 +226,7 @@ namespace CyreTro
                 // and descending through children. Only STATUS '0' rows are followed, so an active
                 // node under an inactive parent is never reached. For example, if root A is
                 // inactive, its active child A1 is left out too.
-                string sql = "WITH RECURSIVE cte(CATALOG_ID, CATALOG_NO, ZH_CN, PARENT_CATALOG_NO, CODE_PREFIX, D_SEARCHPOLICY_NO, D_SEARCHPOLICY_NAME, ORDER_BY) AS( SELECT CATALOG_ID, CATALOG_NO, ZH_CN, PARENT_CATALOG_NO, CODE_PREFIX, D_SEARCHPOLICY_NO, D_SEARCHPOLICY_NAME, ORDER_BY FROM BASE_CATALOG WHERE (PARENT_CATALOG_NO IS NULL OR LENGTH(PARENT_CATALOG_NO) = 0) AND STATUS = '0' UNION ALL SELECT a.CATALOG_ID, a.CATALOG_NO, a.ZH_CN, a.PARENT_CATALOG_NO, a.CODE_PREFIX, a.D_SEARCHPOLICY_NO, a.D_SEARCHPOLICY_NAME, a.ORDER_BY FROM BASE_CATALOG AS a INNER JOIN cte ON a.PARENT_CATALOG_NO = cte.CATALOG_NO WHERE a.STATUS = '0' ) SELECT* FROM cte order by CATALOG_NO asc";
+                string sql = SqlHelper.con_getcatalog;
                 _catalog = (DataSet)AppInstance.localdb.Execute(sql);
                 // An empty result leaves the cache null, so the query is repeated on later calls.
                 if (_catalog == null || _catalog.Tables.Count == 0 || _catalog.Tables[0].Rows.Count == 0)
@@ -307,7 +307,7 @@ namespace CyreTro
                 // The filter on b.STATUS keeps only code policies joined to an active catalogue
                 // row. A policy shared by several catalogues appears once per catalogue, each row
                 // carrying its own CATALOG_NO.
-                string sql = "SELECT a.*, b.CATALOG_NO FROM BASE_CODEPOLICY a LEFT JOIN BASE_CATALOG b ON a.CODEPOLICY_NO = b.CODEPOLICY_NO WHERE b.STATUS = '0' AND a.STATUS = '0'";
+                string sql = SqlHelper.con_getcodeprolicy;
                 _codePolicy = (DataSet)AppInstance.localdb.Execute(sql);
                 // An empty result leaves the cache null, so the query is repeated on later calls.
                 if (_codePolicy == null || _codePolicy.Tables.Count == 0 || _codePolicy.Tables[0].Rows.Count == 0)
@@ -383,7 +383,7 @@ namespace CyreTro
         {
             if (_tempDevice == null)
             {
-                string sql = "SELECT * FROM BASE_TMPCFG WHERE STATUS = '0' ORDER BY ORDER_BY ASC";
+                string sql = SqlHelper.con_gettempdevice;
                 _tempDevice = (DataSet)AppInstance.localdb.Execute(sql);
                 // Unlike the dictionary, an empty table is kept here, so a query with no rows is
                 // not repeated.
@@ -404,7 +404,7 @@ namespace CyreTro
         {
             if (_catalogGroup == null)
             {
-                string sql = "SELECT CATALOG_GROUP_ID, CATALOG_ID, MAT_GROUP_ID, ZH_CN, EN_US FROM BASE_CATALOG_GROUP WHERE STATUS = '0'";
+                string sql = SqlHelper.con_getcataloggroup;
                 _catalogGroup = (DataSet)AppInstance.localdb.Execute(sql);
                 // An empty table is kept, and the query is not repeated.
                 if (_catalogGroup == null || _catalogGroup.Tables.Count == 0)
@@ -427,7 +427,7 @@ namespace CyreTro
             {
                 // Only the current-version drawings marked ISINVERTEDEMBED = 'Y' contribute their
                 // GROUP_NAME. Duplicates are not removed.
-                string sql = "SELECT GROUP_NAME FROM BASE_DRAWING WHERE ISCURVER = 'Y' AND ISINVERTEDEMBED = 'Y' AND STATUS = '0'";
+                string sql = SqlHelper.con_getdymdata;
                 _dymGroup = (DataSet)AppInstance.localdb.Execute(sql);
                 if (_dymGroup == null || _dymGroup.Tables.Count == 0)
                 {
@@ -449,7 +449,7 @@ namespace CyreTro
             {
                 // NAME joins the image name and the drawing version with an underscore. For
                 // example, "A1" with version "2" gives "A1_2".
-                string str = "SELECT IMG_NAME || '_' || DRAWING_VERSION NAME, DRAW_STYLE, GROUP_NAME FROM BASE_DRAWING WHERE STATUS = '0' AND ISCURVER = 'Y'";
+                string str = SqlHelper.con_drawingcurver_all;
                 // The text has no braces, so formatting with no arguments leaves it unchanged.
                 str = string.Format(str, new object[0]);
                 _imageGroup = (DataSet)AppInstance.localdb.Execute(str);

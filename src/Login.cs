@@ -33,7 +33,7 @@ namespace CyreTro
                     str_Password = NetDESHelper.ToDESEncrypt(str_Password, "CHANGEME");
                     errMsg = string.Empty;
 
-                    str_SQL = "SELECT USER_ID, USER_NO, USER_NAME, DEPT_ID, DEPT_NAME, FUNCTION_CODE, ROLE_NO FROM BASE_USERS WHERE USER_NO = '{0}' AND PASSWORD = '{1}' AND FUNCTION_CODE IS NOT NULL";
+                    str_SQL = DB.SqlHelper.con_login;
                     str_SQL = string.Format(str_SQL, SqlText(AppInstance.Login_UserNo), str_Password);
                     DataSet oDSRes = null;
 
@@ -45,7 +45,7 @@ namespace CyreTro
                     }
                     else if (oDSRes == null || oDSRes.Tables.Count == 0 || oDSRes.Tables[0].Rows.Count == 0)
                     {
-                        str_SQL = "DELETE FROM BASE_USERS WHERE USER_NO = '{0}'";
+                        str_SQL = DB.SqlHelper.con_dellocaluser;
                         str_SQL = string.Format(str_SQL, SqlText(AppInstance.Login_UserNo));
                         AppInstance.localdb.dbobj.ExecuteSQL(str_SQL);
 
@@ -65,7 +65,7 @@ namespace CyreTro
                         }
                         else
                         {
-                            str_SQL = "select COUNT(1) CNT from sqlite_master where type = 'table' and name = '{0}' AND SQL LIKE '%{1}%'";
+                            str_SQL = DB.SqlHelper.con_field_exists;
                             str_SQL = string.Format(str_SQL, "BASE_USERS", "LOGIN_INFO");
                             DataSet oDSChk = null;
 
@@ -77,7 +77,7 @@ namespace CyreTro
                             }
                             else if (oDSChk.Tables[0].Rows[0]["CNT"].ToString().Equals("0"))
                             {
-                                str_SQL = "ALTER TABLE {0} ADD COLUMN {1} {2}";
+                                str_SQL = DB.SqlHelper.con_field_add;
                                 str_SQL = string.Format(str_SQL, "BASE_USERS", "LOGIN_INFO", "VARCHAR(255)");
 
                                 if (!AppInstance.localdb.dbobj.ExecuteSQL(str_SQL))
@@ -88,7 +88,7 @@ namespace CyreTro
                                 }
                                 else
                                 {
-                                    str_SQL = "DELETE FROM BASE_USERS";
+                                    str_SQL = DB.SqlHelper.con_delusers;
 
                                     if (!AppInstance.localdb.dbobj.ExecuteSQL(str_SQL))
                                     {
@@ -106,7 +106,7 @@ namespace CyreTro
                             }
                             else if (!CheckLoginInfo(AppInstance.localdb, lstMAC))
                             {
-                                str_SQL = "DELETE FROM BASE_USERS WHERE USER_NO = '{0}'";
+                                str_SQL = DB.SqlHelper.con_dellocaluser;
                                 str_SQL = string.Format(str_SQL, SqlText(AppInstance.Login_UserNo));
 
                                 if (!AppInstance.localdb.dbobj.ExecuteSQL(str_SQL))
@@ -169,7 +169,7 @@ namespace CyreTro
 
             DataSet oDSChk = null;
 
-            string str_SQL = "SELECT LOGIN_INFO FROM BASE_USERS WHERE USER_NO = '{0}'";
+            string str_SQL = DB.SqlHelper.con_getmac;
             str_SQL = string.Format(str_SQL, SqlText(AppInstance.Login_UserNo));
 
             if (!oDBObj.dbobj.ExecuteSQL(str_SQL, ref oDSChk) || oDBObj.dbobj.DataSetIsEmpty(oDSChk, true))
@@ -221,7 +221,7 @@ namespace CyreTro
                         {
                             SingleLoginResult sRes = (SingleLoginResult)JsonHelper.DeSerialize(str_ReData, typeof(SingleLoginResult));
 
-                            if (sRes != null && ("200".Equals(sRes.status.ToUpper()) || "OK".Equals(sRes.status.ToUpper())))
+                            if (sRes != null && (Constant.con_netok.Equals(sRes.status.ToUpper()) || "OK".Equals(sRes.status.ToUpper())))
                             {
                                 AppInstance.Login_UserID = sRes.entity.user.user_id;
                                 AppInstance.Login_UserName = sRes.entity.user.user_name;
@@ -260,7 +260,7 @@ namespace CyreTro
                         {
                             LoginResult lResult = (LoginResult)JsonHelper.DeSerialize(str_ReData, typeof(LoginResult));
 
-                            if (lResult != null && ("200".Equals(lResult.status.ToUpper()) || "OK".Equals(lResult.status.ToUpper())))
+                            if (lResult != null && (Constant.con_netok.Equals(lResult.status.ToUpper()) || "OK".Equals(lResult.status.ToUpper())))
                             {
                                 AppInstance.Login_UserID = lResult.entity.user_id;
                                 AppInstance.Login_UserName = lResult.entity.user_name;
@@ -326,7 +326,7 @@ namespace CyreTro
 
             try
             {
-                str_SQL = "select COUNT(1) CNT from sqlite_master where type = 'table' and name = '{0}' AND SQL LIKE '%{1}%'";
+                str_SQL = DB.SqlHelper.con_field_exists;
                 str_SQL = string.Format(str_SQL, "BASE_USERS", "LOGIN_INFO");
                 DataSet oDSChk = null;
 
@@ -339,7 +339,7 @@ namespace CyreTro
 
                 if (oDSChk.Tables[0].Rows[0]["CNT"].ToString().Equals("0"))
                 {
-                    str_SQL = "ALTER TABLE {0} ADD COLUMN {1} {2}";
+                    str_SQL = DB.SqlHelper.con_field_add;
                     str_SQL = string.Format(str_SQL, "BASE_USERS", "LOGIN_INFO", "VARCHAR(255)");
 
                     if (!AppInstance.localdb.dbobj.ExecuteSQL(str_SQL))
@@ -350,7 +350,7 @@ namespace CyreTro
                     }
                 }
 
-                str_SQL = "UPDATE BASE_USERS SET LOGIN_INFO = '{0}'";
+                str_SQL = DB.SqlHelper.con_update_usermac;
                 str_SQL = string.Format(str_SQL, SqlText(strMacAddress));
 
                 if (!AppInstance.localdb.dbobj.ExecuteSQL(str_SQL))
@@ -360,7 +360,7 @@ namespace CyreTro
                     return false;
                 }
 
-                str_SQL = "select COUNT(1) CNT from sqlite_master where type = 'table' and name = '{0}' AND SQL LIKE '%{1}%'";
+                str_SQL = DB.SqlHelper.con_field_exists;
                 str_SQL = string.Format(str_SQL, "BASE_USERS", "FUNCTION_CODE");
                 oDSChk = null;
 
@@ -373,7 +373,7 @@ namespace CyreTro
 
                 if (oDSChk.Tables[0].Rows[0]["CNT"].ToString().Equals("0"))
                 {
-                    str_SQL = "ALTER TABLE {0} ADD COLUMN {1} {2}";
+                    str_SQL = DB.SqlHelper.con_field_add;
                     str_SQL = string.Format(str_SQL, "BASE_USERS", "FUNCTION_CODE", "TEXT");
 
                     if (!AppInstance.localdb.dbobj.ExecuteSQL(str_SQL))
@@ -395,7 +395,7 @@ namespace CyreTro
                     return AppInstance.localdb.dbobj.ExecuteSQL(str_SQL);
                 }
 
-                str_SQL = "UPDATE BASE_USERS SET FUNCTION_CODE = '{1}', ROLE_NO = '{2}' WHERE USER_NO = '{0}'";
+                str_SQL = DB.SqlHelper.con_update_functioncode;
                 str_SQL = string.Format(str_SQL, SqlText(AppInstance.Login_UserNo), SqlText(AppInstance.Function_Code), SqlText(AppInstance.Roles));
 
                 if (!AppInstance.localdb.dbobj.ExecuteSQL(str_SQL))
@@ -417,7 +417,7 @@ namespace CyreTro
 
         private static bool UpdatePassword(string str_UserNo, string str_Password, ref string errMsg)
         {
-            string str_SQL = "UPDATE BASE_USERS SET PASSWORD = '{1}' WHERE USER_NO = '{0}'";
+            string str_SQL = DB.SqlHelper.con_updatepass;
             str_SQL = string.Format(str_SQL, SqlText(str_UserNo), str_Password);
 
             int i = 0;

@@ -261,12 +261,12 @@ namespace CyreTro
                     return;
                 }
                 string _args = string.Empty;
-                // The updater receives user number, "2.32" and cadVersion. In single-login mode
+                // The updater receives user number, con_version and cadVersion. In single-login mode
                 // the token code and system sign number are appended as well.
                 if (!AppInstance.IsSingleLogin)
-                    _args = string.Format("{0} {1} {2}", AppInstance.Login_UserNo, "2.32", cadVersion);
+                    _args = string.Format("{0} {1} {2}", AppInstance.Login_UserNo, Constant.con_version, cadVersion);
                 else
-                    _args = string.Format("{0} {1} {2} {3} {4}", AppInstance.Login_UserNo, "2.32", cadVersion, AppInstance.TokenCode, AppInstance.SysSignNo);
+                    _args = string.Format("{0} {1} {2} {3} {4}", AppInstance.Login_UserNo, Constant.con_version, cadVersion, AppInstance.TokenCode, AppInstance.SysSignNo);
                 System.Diagnostics.Process.Start(path, _args);
 
             }

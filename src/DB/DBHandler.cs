@@ -74,7 +74,7 @@ namespace CyreTro.DB
         /// <returns>返回找到的最大数量，否则为0</returns>
         public int GetMaxNum(string tableName, string colName, string where)
         {
-            string sql = "SELECT MAX({1}) {1} FROM {0} WHERE 1 = 1 {2}";
+            string sql = SqlHelper.con_maxdata;
 
             sql = string.Format(sql, tableName, colName, where);
             DataSet ds = null;
@@ -91,7 +91,7 @@ namespace CyreTro.DB
         /// <returns>是否已经存在</returns>
         public bool DataIsExists(string tableName, string where)
         {
-            string sql = "SELECT COUNT(1) CNT FROM {0} WHERE {1}";
+            string sql = SqlHelper.con_dataisexists;
 
             sql = string.Format(sql, tableName, where);
 
@@ -108,7 +108,7 @@ namespace CyreTro.DB
         /// <returns>对应的字典信息</returns>
         public DataSet GetDictionary(string groupNo)
         {
-            string sql = "SELECT DATADIC_ID, DATADIC_NO, ZH_CN, EN_US, GROUP_ID, CODE_PREFIX, ORDER_BY FROM SYS_DATADIC WHERE STATUS = '0' AND DATADIC_NO LIKE '{0}%' ORDER BY DATADIC_NO ASC, ORDER_BY ASC";
+            string sql = SqlHelper.con_getdatadictionary;
 
             sql = string.Format(sql, (groupNo ?? string.Empty).Replace("'", "''"));
             return Execute(sql);

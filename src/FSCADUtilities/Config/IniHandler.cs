@@ -17,7 +17,7 @@ namespace FSCADUtilities.Config
         public static string ReadConfig(string sectionName, string key)
         {
             // Read the configuration value from the ini file
-            var inGameIni = new INIFile($"{Utilities.GetDllPath()}config.ini");
+            var inGameIni = new INIFile(Utilities.GetDllPath() + Constant.con_inifileName);
             // The empty default means a missing key and a key stored with an empty value look the
             // same to callers; test for empty text rather than null.
             return inGameIni.ReadString(sectionName, key, string.Empty);
@@ -34,7 +34,7 @@ namespace FSCADUtilities.Config
             // The path is joined with no separator, so it only resolves when GetDllPath returns a
             // folder ending in a separator. Each call opens the file afresh, so a write is seen by
             // the next read.
-            var inGameIni = new INIFile($"{Utilities.GetDllPath()}config.ini");
+            var inGameIni = new INIFile(Utilities.GetDllPath() + Constant.con_inifileName);
             inGameIni.WriteString(sectionName, key, value);
         }
     }
