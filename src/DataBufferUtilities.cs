@@ -60,8 +60,8 @@ namespace CyreTro
             // need to load the cache themselves.
             if (_dictionary == null)
             {
-                string str = SqlHelper.con_getdatadictionary_all;
-                _dictionary = (DataSet)AppInstance.localdb.Execute(str);
+                string sql = SqlHelper.con_getdatadictionary_all;
+                _dictionary = AppInstance.localdb.Execute(sql);
                 // An empty result is not kept. The cache stays null, and the query runs again on
                 // the next call.
                 if (_dictionary == null || _dictionary.Tables.Count == 0 || _dictionary.Tables[0].Rows.Count == 0)
@@ -201,7 +201,7 @@ namespace CyreTro
             if (_composeGroup == null)
             {
                 string sql = SqlHelper.con_getcomposegroup;
-                _composeGroup = (DataSet)AppInstance.localdb.Execute(sql);
+                _composeGroup = AppInstance.localdb.Execute(sql);
                 // An empty result leaves the cache null, so the query is repeated on later calls.
                 if (_composeGroup == null || _composeGroup.Tables.Count == 0 || _composeGroup.Tables[0].Rows.Count == 0)
                 {
@@ -227,7 +227,7 @@ namespace CyreTro
                 // node under an inactive parent is never reached. For example, if root A is
                 // inactive, its active child A1 is left out too.
                 string sql = SqlHelper.con_getcatalog;
-                _catalog = (DataSet)AppInstance.localdb.Execute(sql);
+                _catalog = AppInstance.localdb.Execute(sql);
                 // An empty result leaves the cache null, so the query is repeated on later calls.
                 if (_catalog == null || _catalog.Tables.Count == 0 || _catalog.Tables[0].Rows.Count == 0)
                 {
@@ -308,7 +308,7 @@ namespace CyreTro
                 // row. A policy shared by several catalogues appears once per catalogue, each row
                 // carrying its own CATALOG_NO.
                 string sql = SqlHelper.con_getcodeprolicy;
-                _codePolicy = (DataSet)AppInstance.localdb.Execute(sql);
+                _codePolicy = AppInstance.localdb.Execute(sql);
                 // An empty result leaves the cache null, so the query is repeated on later calls.
                 if (_codePolicy == null || _codePolicy.Tables.Count == 0 || _codePolicy.Tables[0].Rows.Count == 0)
                 {
@@ -384,7 +384,7 @@ namespace CyreTro
             if (_tempDevice == null)
             {
                 string sql = SqlHelper.con_gettempdevice;
-                _tempDevice = (DataSet)AppInstance.localdb.Execute(sql);
+                _tempDevice = AppInstance.localdb.Execute(sql);
                 // Unlike the dictionary, an empty table is kept here, so a query with no rows is
                 // not repeated.
                 if (_tempDevice == null || _tempDevice.Tables.Count == 0)
@@ -405,7 +405,7 @@ namespace CyreTro
             if (_catalogGroup == null)
             {
                 string sql = SqlHelper.con_getcataloggroup;
-                _catalogGroup = (DataSet)AppInstance.localdb.Execute(sql);
+                _catalogGroup = AppInstance.localdb.Execute(sql);
                 // An empty table is kept, and the query is not repeated.
                 if (_catalogGroup == null || _catalogGroup.Tables.Count == 0)
                 {
@@ -428,7 +428,7 @@ namespace CyreTro
                 // Only the current-version drawings marked ISINVERTEDEMBED = 'Y' contribute their
                 // GROUP_NAME. Duplicates are not removed.
                 string sql = SqlHelper.con_getdymdata;
-                _dymGroup = (DataSet)AppInstance.localdb.Execute(sql);
+                _dymGroup = AppInstance.localdb.Execute(sql);
                 if (_dymGroup == null || _dymGroup.Tables.Count == 0)
                 {
                     _dymGroup = null;
@@ -449,10 +449,8 @@ namespace CyreTro
             {
                 // NAME joins the image name and the drawing version with an underscore. For
                 // example, "A1" with version "2" gives "A1_2".
-                string str = SqlHelper.con_drawingcurver_all;
-                // The text has no braces, so formatting with no arguments leaves it unchanged.
-                str = string.Format(str, new object[0]);
-                _imageGroup = (DataSet)AppInstance.localdb.Execute(str);
+                string sql = SqlHelper.con_drawingcurver_all;
+                _imageGroup = AppInstance.localdb.Execute(sql);
                 if (_imageGroup == null || _imageGroup.Tables.Count == 0)
                 {
                     _imageGroup = null;

@@ -30,7 +30,7 @@ namespace CyreTro
 			{
 				DateTimeOffset dt = DateTimeOffset.Now;
 				string sql = CyreTro.DB.SqlHelper.con_add_cadlog;
-				sql = string.Format(sql, Guid.NewGuid().ToString("N").ToUpper(), SqlText(AppInstance.Login_UserID), SqlText(AppInstance.Login_UserNo), SqlText(AppInstance.Login_UserName), dt.ToString("yyyy-MM-dd HH:mm:ss").ToString(), "FSDESIGN", "用户版本:2.32~用户登录成功!");
+				sql = string.Format(sql, Guid.NewGuid().ToString("N").ToUpper(), SqlText(AppInstance.Login_UserID), SqlText(AppInstance.Login_UserNo), SqlText(AppInstance.Login_UserName), dt.ToString("yyyy-MM-dd HH:mm:ss"), "FSDESIGN", "用户版本:2.32~用户登录成功!");
 				DataSet ds = null;
 				// Any failure becomes an exception that the empty catch swallows, so nothing is
 				// logged or reported.

@@ -95,7 +95,7 @@ namespace CyreTro
                     {
                         if (fileStream != null)
                         {
-                            ((IDisposable)fileStream).Dispose();
+                            fileStream.Dispose();
                         }
                     }
                     flag = true;
@@ -128,7 +128,7 @@ namespace CyreTro
                 {
                     if (fileStream != null)
                     {
-                        ((IDisposable)fileStream).Dispose();
+                        fileStream.Dispose();
                     }
                 }
             }
@@ -221,7 +221,7 @@ namespace CyreTro
             {
                 if (gzipStream != null)
                 {
-                    ((IDisposable)gzipStream).Dispose();
+                    gzipStream.Dispose();
                 }
             }
             // ToArray must come after the gzip stream is disposed, because disposing flushes the
@@ -420,7 +420,7 @@ namespace CyreTro
             {
                 if (frmDialog != null)
                 {
-                    ((IDisposable)frmDialog).Dispose();
+                    frmDialog.Dispose();
                 }
             }
         }
@@ -437,7 +437,7 @@ namespace CyreTro
             {
                 if (frmSelectDialog != null)
                 {
-                    ((IDisposable)frmSelectDialog).Dispose();
+                    frmSelectDialog.Dispose();
                 }
             }
             return result;
@@ -462,7 +462,7 @@ namespace CyreTro
             for (int j = 0; j < bytes.Length; j++)
             {
                 byte b = bytes[j];
-                i *= (long)(b + 1);
+                i *= b + 1;
             }
             return string.Format("{0:x}", i - DateTime.Now.Ticks);
         }

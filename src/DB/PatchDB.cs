@@ -20,7 +20,7 @@ namespace CyreTro.DB
 
             sql = SqlHelper.con_table_havecol;
             sql = string.Format(sql, "BASE_DRAWING", "ISNOTDYNAMIC");
-            ds = (DataSet)AppInstance.localdb.Execute(sql);
+            ds = AppInstance.localdb.Execute(sql);
             if (ds == null || ds.Tables[0].Rows.Count == 0 || int.Parse(ds.Tables[0].Rows[0][0].ToString()) == 0)
             {
                 //自动补丁, 升级本地数据库: 补充一个扩展属性, 表示不允许绘制动态光影
