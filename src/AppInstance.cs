@@ -217,11 +217,9 @@ namespace CyreTro
         {
             get
             {
-                string p = AppInstance.GetConfigPath();
-                INIFile IniFile = new INIFile(p);
+                INIFile IniFile = new INIFile(AppInstance.GetConfigPath());
 
-                bool b = AppInstance.IsSingleLogin;
-                if (b)
+                if (AppInstance.IsSingleLogin)
                 {
                     return IniFile.ReadString(@"Service", "LoginServer", DefaultServer);
                 }
@@ -239,8 +237,7 @@ namespace CyreTro
         {
             get
             {
-                string p = GetConfigPath();
-                INIFile IniFile = new INIFile(p);
+                INIFile IniFile = new INIFile(GetConfigPath());
                 return IniFile.ReadString(@"Service", "AppServer", DefaultServer);
             }
         }
@@ -252,8 +249,7 @@ namespace CyreTro
         {
             get
             {
-                string p = GetConfigPath();
-                INIFile IniFile = new INIFile(p);
+                INIFile IniFile = new INIFile(GetConfigPath());
                 return IniFile.ReadString(@"Service", "SoapServer", DefaultSoapServer);
             }
         }
@@ -282,8 +278,7 @@ namespace CyreTro
         {
             get
             {
-                string p = GetConfigPath();
-                INIFile IniFile = new INIFile(p);
+                INIFile IniFile = new INIFile(GetConfigPath());
                 return IniFile.ReadBool(@"Service", "SingleLogin", false);
             }
         }
@@ -313,8 +308,7 @@ namespace CyreTro
         {
             get
             {
-                string p = GetConfigPath();
-                INIFile IniFile = new INIFile(p);
+                INIFile IniFile = new INIFile(GetConfigPath());
                 return IniFile.ReadBool(@"Service", "IsDebug", true);
             }
         }
@@ -325,9 +319,7 @@ namespace CyreTro
         /// <returns></returns>
         public static string GetConfigPath()
         {
-            string p = Utilities.GetDllPath();
-            p = p + @"Config.ini";
-            return p;
+            return Utilities.GetDllPath() + @"Config.ini";
         }
 
         /// <summary>
@@ -337,10 +329,8 @@ namespace CyreTro
         {
             get
             {
-                string p = GetConfigPath();
-                INIFile IniFile = new INIFile(p);
-                string s = IniFile.ReadString(@"Service", "AdminWebName", @"/soltarel-fpds-admin");
-                return s;
+                INIFile IniFile = new INIFile(GetConfigPath());
+                return IniFile.ReadString(@"Service", "AdminWebName", @"/soltarel-fpds-admin");
 
             }
         }
@@ -352,10 +342,8 @@ namespace CyreTro
         {
             get
             {
-                string p = GetConfigPath();
-                INIFile IniFile = new INIFile(p);
-                string s = IniFile.ReadString(@"Service", "LoginWebName", @"/soltarel-fpds-admin");
-                return s;
+                INIFile IniFile = new INIFile(GetConfigPath());
+                return IniFile.ReadString(@"Service", "LoginWebName", @"/soltarel-fpds-admin");
 
             }
         }

@@ -17,28 +17,23 @@ namespace CyreTro
         /// <param name="desp">枚举描述</param>
         public static string GetEnumStringForDescription(System.Type type, string desp)
         {
-            Dictionary<string, string> dict = null;
-            string reType = null;
-
-            if (dict == null)
-            {
-                dict = EnumUtilities.GetEnumDescription(type);
-            }
+            Dictionary<string, string> dict = EnumUtilities.GetEnumDescription(type);
+            string result = null;
 
             if ((dict == null) || (dict.Count == 0))
             {
-                return reType;
+                return result;
             }
 
-            foreach (KeyValuePair<string, string> pList in dict)
+            foreach (KeyValuePair<string, string> pair in dict)
             {
-                if (pList.Value.Equals(desp))
+                if (pair.Value.Equals(desp))
                 {
-                    reType = pList.Key;
+                    result = pair.Key;
                     break;
                 }
             }
-            return reType;
+            return result;
         }
 
         /// <summary>
@@ -48,22 +43,17 @@ namespace CyreTro
         /// <param name="key">枚举名称</param>
         public static string GetEnumDescriptionString(System.Type type, string key)
         {
-            Dictionary<string, string> dict = null;
-            string reType = null;
-
-            if (dict == null)
-            {
-                dict = EnumUtilities.GetEnumDescription(type);
-            }
+            Dictionary<string, string> dict = EnumUtilities.GetEnumDescription(type);
+            string result = null;
 
             if ((dict == null) || (dict.Count == 0))
             {
-                return reType;
+                return result;
             }
 
             // A key that is not a member name, or null, gives null.
-            dict.TryGetValue(key ?? string.Empty, out reType);
-            return reType;
+            dict.TryGetValue(key ?? string.Empty, out result);
+            return result;
         }
 
         /// <summary>

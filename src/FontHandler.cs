@@ -16,12 +16,9 @@ namespace CyreTro
 			// An empty or missing FontSize setting falls back to a DPI-derived size; a value that
 			// is set is parsed as-is and throws if it is not a float.
 			string size = IniHandler.ReadConfig("Setting", "FontSize");
-			bool ff = string.IsNullOrEmpty(size);
 			// Higher DPI gives a smaller size: at 96 DPI, 864/96 + 5 = 14; at 144 DPI, 6 + 5 = 11.
-			if (ff) { using (Graphics g = ctrl.CreateGraphics()) { double @float = Math.Ceiling(864f / g.DpiX + 5f); size = @float.ToString(); } }
-			Font font = new Font(ctrl.Font.Name, float.Parse(size), ctrl.Font.Style, ctrl.Font.Unit, ctrl.Font.GdiCharSet, ctrl.Font.GdiVerticalFont);
-
-			return font;
+			if (string.IsNullOrEmpty(size)) { using (Graphics g = ctrl.CreateGraphics()) { size = Math.Ceiling(864f / g.DpiX + 5f).ToString(); } }
+			return new Font(ctrl.Font.Name, float.Parse(size), ctrl.Font.Style, ctrl.Font.Unit, ctrl.Font.GdiCharSet, ctrl.Font.GdiVerticalFont);
 		}
 
 		/// <summary>
@@ -32,8 +29,7 @@ namespace CyreTro
 		/// <returns></returns>
 		public static Font GetFont(Control ctrl, float size)
 		{
-			Font font = new Font(ctrl.Font.Name, size, ctrl.Font.Style, ctrl.Font.Unit, ctrl.Font.GdiCharSet, ctrl.Font.GdiVerticalFont);
-			return font;
+			return new Font(ctrl.Font.Name, size, ctrl.Font.Style, ctrl.Font.Unit, ctrl.Font.GdiCharSet, ctrl.Font.GdiVerticalFont);
 		}
 
 		/// <summary>

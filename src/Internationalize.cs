@@ -18,11 +18,10 @@ namespace CyreTro
 		/// <returns></returns>
 		public static string GetResourceString(string txt)
 		{
-			emLanguage lan = Language();
-			return GetResourceString(txt, lan);
+			return GetResourceString(txt, Language());
 		}
 
-		private static ResourceManager tt = null;
+		private static ResourceManager resourceManager = null;
 		/// <summary>
 		/// 获取指定语言版本资源内容
 		/// </summary>
@@ -31,23 +30,21 @@ namespace CyreTro
 		/// <returns></returns>
 		public static string GetResourceString(string txt, emLanguage lan)
 		{
-			string rest = null;
-			Assembly sbl = Assembly.GetExecutingAssembly();
-			if (null == tt)
+			if (null == resourceManager)
 			{
 				// Created once on first use and then shared by every lookup.
-				tt = new ResourceManager("CyreTro.Properties.Resources", sbl);
+				resourceManager = new ResourceManager("CyreTro.Properties.Resources", Assembly.GetExecutingAssembly());
 			}
 			// Keys carry a language suffix, so "Save" under a language value Xx is looked up as
 			// "Save_Xx".
 			txt = txt + "_" + lan.ToString();
-			rest = tt.GetString(txt);
-			if (null == rest)
+			string result = resourceManager.GetString(txt);
+			if (null == result)
 			{
 				// A missing key returns the suffixed key, not the original text.
-				rest = txt;
+				result = txt;
 			}
-			return rest;
+			return result;
 		}
 
 		/// <summary>
@@ -56,11 +53,8 @@ namespace CyreTro
 		/// <returns></returns>
 		public static emLanguage Language()
 		{
-			string lan = "";
-			lan = AppInstance.Language.ToString();
 			// Throws if the language value has no matching emLanguage name.
-			emLanguage rest = (emLanguage)Enum.Parse(typeof(emLanguage), lan);
-			return rest;
+			return (emLanguage)Enum.Parse(typeof(emLanguage), AppInstance.Language.ToString());
 		}
 	}
 }

@@ -17,10 +17,10 @@ namespace FSCADUtilities.Config
         public static string ReadConfig(string sectionName, string key)
         {
             // Read the configuration value from the ini file
-            var inGameIni = new INIFile(Utilities.GetDllPath() + Constant.con_inifileName);
+            var iniFile = new INIFile(Utilities.GetDllPath() + Constant.con_inifileName);
             // The empty default means a missing key and a key stored with an empty value look the
             // same to callers; test for empty text rather than null.
-            return inGameIni.ReadString(sectionName, key, string.Empty);
+            return iniFile.ReadString(sectionName, key, string.Empty);
         }
 
         /// <summary>
@@ -34,8 +34,8 @@ namespace FSCADUtilities.Config
             // The path is joined with no separator, so it only resolves when GetDllPath returns a
             // folder ending in a separator. Each call opens the file afresh, so a write is seen by
             // the next read.
-            var inGameIni = new INIFile(Utilities.GetDllPath() + Constant.con_inifileName);
-            inGameIni.WriteString(sectionName, key, value);
+            var iniFile = new INIFile(Utilities.GetDllPath() + Constant.con_inifileName);
+            iniFile.WriteString(sectionName, key, value);
         }
     }
 }
