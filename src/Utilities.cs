@@ -31,7 +31,7 @@ namespace CyreTro
                 return true;
 
             }
-            catch (Exception err)
+            catch (Exception)
             {
                 return false;
             }
@@ -102,8 +102,7 @@ namespace CyreTro
                 }
                 catch (Exception ex)
                 {
-                    string text = ex.Message;
-                    Console.WriteLine(text);
+                    Console.WriteLine(ex.Message);
                     flag = false;
                 }
             }
@@ -118,11 +117,10 @@ namespace CyreTro
                 FileStream fileStream = new FileStream(path, System.IO.FileMode.Open);
                 try
                 {
-                    long length = fileStream.Length;
-                    byte[] array = new byte[length];
-                    fileStream.Read(array, 0, array.Length);
+                    byte[] bytes = new byte[fileStream.Length];
+                    fileStream.Read(bytes, 0, bytes.Length);
                     fileStream.Close();
-                    result = array;
+                    result = bytes;
                 }
                 finally
                 {
@@ -135,8 +133,7 @@ namespace CyreTro
             catch (Exception ex)
             {
                 // Failures are shown to the user in a dialog and the method returns null.
-                string text = ex.Message;
-                Utilities.MsgBox(text);
+                Utilities.MsgBox(ex.Message);
                 result = null;
             }
             return result;
@@ -144,23 +141,19 @@ namespace CyreTro
 
         public static string ReadFile(string path)
         {
-            string text = File.ReadAllText(path);
-            return text;
+            return File.ReadAllText(path);
         }
 
         public static Stream ReadFileStream(string filePath)
         {
-            Stream stream;
-            byte[] array;
             // FileShare.ReadWrite lets this read a file that another process still has open for
             // writing. The contents are copied into memory so the file handle is released before
             // returning.
             FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-            array = new byte[fileStream.Length];
-            fileStream.Read(array, 0, array.Length);
+            byte[] bytes = new byte[fileStream.Length];
+            fileStream.Read(bytes, 0, bytes.Length);
             fileStream.Close();
-            stream = new MemoryStream(array);
-            return stream;
+            return new MemoryStream(bytes);
         }
 
         public static Image ReadImage(string path)
@@ -174,10 +167,10 @@ namespace CyreTro
             {
                 // The path is taken relative to the directory of this assembly. Image.FromFile
                 // keeps the file locked until the returned image is disposed.
-                string text = GetDllPath() + path;
-                if (File.Exists(text))
+                string fullPath = GetDllPath() + path;
+                if (File.Exists(fullPath))
                 {
-                    result = Image.FromFile(text);
+                    result = Image.FromFile(fullPath);
                 }
                 else
                 {
@@ -203,8 +196,7 @@ namespace CyreTro
 
         public static string Compressed(byte[] bytes)
         {
-            string text = Convert.ToBase64String(CompressedByte(bytes));
-            return text;
+            return Convert.ToBase64String(CompressedByte(bytes));
         }
 
         public static byte[] CompressedByte(byte[] bytes)
@@ -234,20 +226,20 @@ namespace CyreTro
         {
             MemoryStream memoryStream = new MemoryStream(bytes);
             GZipStream gzipStream = new GZipStream(memoryStream, CompressionMode.Decompress);
-            MemoryStream memoryStream2 = new MemoryStream();
+            MemoryStream outputStream = new MemoryStream();
             // Decompresses in 1 KB chunks until Read returns 0 at the end of the gzip data.
-            byte[] array = new byte[1024];
+            byte[] buffer = new byte[1024];
             for (; ; )
             {
-                int num = gzipStream.Read(array, 0, array.Length);
-                if (num <= 0)
+                int count = gzipStream.Read(buffer, 0, buffer.Length);
+                if (count <= 0)
                 {
                     break;
                 }
-                memoryStream2.Write(array, 0, num);
+                outputStream.Write(buffer, 0, count);
             }
             gzipStream.Close();
-            return memoryStream2.ToArray();
+            return outputStream.ToArray();
         }
 
         public static void SoftUpdate(string cadVersion)
@@ -260,14 +252,14 @@ namespace CyreTro
                 {
                     return;
                 }
-                string _args = string.Empty;
+                string args = string.Empty;
                 // The updater receives user number, con_version and cadVersion. In single-login mode
                 // the token code and system sign number are appended as well.
                 if (!AppInstance.IsSingleLogin)
-                    _args = string.Format("{0} {1} {2}", AppInstance.Login_UserNo, Constant.con_version, cadVersion);
+                    args = string.Format("{0} {1} {2}", AppInstance.Login_UserNo, Constant.con_version, cadVersion);
                 else
-                    _args = string.Format("{0} {1} {2} {3} {4}", AppInstance.Login_UserNo, Constant.con_version, cadVersion, AppInstance.TokenCode, AppInstance.SysSignNo);
-                System.Diagnostics.Process.Start(path, _args);
+                    args = string.Format("{0} {1} {2} {3} {4}", AppInstance.Login_UserNo, Constant.con_version, cadVersion, AppInstance.TokenCode, AppInstance.SysSignNo);
+                System.Diagnostics.Process.Start(path, args);
 
             }
             catch (Exception err)
@@ -292,14 +284,13 @@ namespace CyreTro
                 remark = remark.Replace("\r\n", "\n").Replace("\n", "\r\n");
             // Splitting on '\n' leaves a trailing '\r' on each row. FixedString strips it before
             // the row is appended again with a single "\r\n".
-            string[] Rows = (remark ?? string.Empty).Split('\n');
-            foreach (string TempRow in Rows)
+            string[] rows = (remark ?? string.Empty).Split('\n');
+            foreach (string row in rows)
             {
-                bool IsHaveExt = TempRow.EndsWith("-");
-                if (IsHaveExt)
-                    resultRemark = resultRemark + Utilities.FixedString(TempRow.Substring(0, TempRow.Length - 1)) + "\r\n";
+                if (row.EndsWith("-"))
+                    resultRemark = resultRemark + Utilities.FixedString(row.Substring(0, row.Length - 1)) + "\r\n";
                 else
-                    resultRemark = resultRemark + Utilities.FixedString(TempRow) + "\r\n";
+                    resultRemark = resultRemark + Utilities.FixedString(row) + "\r\n";
             }
             // Removes the "\r\n" added after the last row, so "a\nb" comes back as "a\r\nb".
             return Utilities.FixedString(resultRemark);
@@ -380,33 +371,33 @@ namespace CyreTro
 
         public static string ToNumber(string str)
         {
-            string str2;
+            string result;
             if (str == null)
             {
-                str2 = string.Empty;
+                result = string.Empty;
             }
             else
             {
                 // Keeps only digits, '.' and '-', so "-12.5kg" gives "-12.5". The result is not
                 // checked to be a valid number.
-                str2 = Regex.Replace(str, "[^0-9\\.-]+", "");
+                result = Regex.Replace(str, "[^0-9\\.-]+", "");
             }
-            return str2;
+            return result;
         }
 
         public static string ToChars(string str)
         {
-            string str2;
+            string result;
             if (str == null)
             {
-                str2 = string.Empty;
+                result = string.Empty;
             }
             else
             {
                 // Keeps only letters of either case, '.' and '-'.
-                str2 = Regex.Replace(str, "[^a-z\\.-]+", "", RegexOptions.IgnoreCase);
+                result = Regex.Replace(str, "[^a-z\\.-]+", "", RegexOptions.IgnoreCase);
             }
-            return str2;
+            return result;
         }
 
         public static void MsgBox(string msg)
@@ -499,14 +490,14 @@ namespace CyreTro
             List<string> macs = new List<string>();
 
             NetworkInterface[] interfaces = NetworkInterface.GetAllNetworkInterfaces();
-            string str = string.Empty;
+            string mac = string.Empty;
             foreach (NetworkInterface ni in interfaces)
             {
-                str = ni.GetPhysicalAddress().ToString();
+                mac = ni.GetPhysicalAddress().ToString();
                 // Skips interfaces with no physical address and those whose address starts with 14
                 // zero digits.
-                if (str.Length == 0) continue;
-                if (str.StartsWith("00000000000000")) continue;
+                if (mac.Length == 0) continue;
+                if (mac.StartsWith("00000000000000")) continue;
                 macs.Add(ni.GetPhysicalAddress().ToString());
             }
             return macs;
@@ -543,11 +534,11 @@ namespace CyreTro
             // login, and single-login mode is off. Single-login mode relies on the token instead.
             if (AppInstance.Cookie.Count == 0 && isNeedLogin && !AppInstance.IsSingleLogin)
             {
-                string hints = string.Empty;
-                string text = string.Empty;
-                if (!Login.LoginForRemote(ref hints, ref text))
+                string errCode = string.Empty;
+                string errMsg = string.Empty;
+                if (!Login.LoginForRemote(ref errCode, ref errMsg))
                 {
-                    throw new Exception(text);
+                    throw new Exception(errMsg);
                 }
             }
             SingleToken token = GetToken();
@@ -570,11 +561,11 @@ namespace CyreTro
                 AppInstance.SysSignNo = null;
                 token.SysTag = null;
                 token.TokenCode = null;
-                string hints = string.Empty;
-                string text = string.Empty;
-                if (!Login.LoginForRemote(ref hints, ref text))
+                string errCode = string.Empty;
+                string errMsg = string.Empty;
+                if (!Login.LoginForRemote(ref errCode, ref errMsg))
                 {
-                    throw new Exception(text);
+                    throw new Exception(errMsg);
                 }
                 token = GetToken();
                 if (string.IsNullOrEmpty(contentType))
@@ -614,51 +605,49 @@ namespace CyreTro
                 // in single-login mode.
                 if (AppInstance.Cookie.Count == 0 && isNeedLogin)
                 {
-                    string text = string.Empty;
-                    string textAuto = string.Empty;
-                    if (!Login.LoginForRemote(ref text, ref textAuto))
+                    string errCode = string.Empty;
+                    string errMsg = string.Empty;
+                    if (!Login.LoginForRemote(ref errCode, ref errMsg))
                     {
-                        throw new Exception(textAuto);
+                        throw new Exception(errMsg);
                     }
                 }
                 SingleToken token = GetToken();
                 NetUtil netUtil = new NetUtil();
-                string str = string.Empty;
                 // The timeout of 1800000 ms is 30 minutes, to allow large uploads.
-                str = netUtil.PostForm(url, new List<FormItemModel>
+                string reply = netUtil.PostForm(url, new List<FormItemModel>
                 {
                     data
                 }, AppInstance.Cookie, null, Encoding.UTF8, 1800000, token);
-                if (string.IsNullOrEmpty(str))
+                if (string.IsNullOrEmpty(reply))
                 {
                     throw new Exception("请检查服务器是否正常！");
                 }
-                if (str.IndexOf("login") > -1 || str.IndexOf("无效的口令") > -1)
+                if (reply.IndexOf("login") > -1 || reply.IndexOf("无效的口令") > -1)
                 {
-                    string text = string.Empty;
-                    string textAuto = string.Empty;
-                    if (!Login.LoginForRemote(ref text, ref textAuto))
+                    string errCode = string.Empty;
+                    string errMsg = string.Empty;
+                    if (!Login.LoginForRemote(ref errCode, ref errMsg))
                     {
-                        throw new Exception(textAuto);
+                        throw new Exception(errMsg);
                     }
                     token = GetToken();
-                    str = netUtil.PostForm(url, new List<FormItemModel>
+                    reply = netUtil.PostForm(url, new List<FormItemModel>
                     {
                         data
                     }, AppInstance.Cookie, null, Encoding.UTF8, 1800000, token);
-                    if (string.IsNullOrEmpty(str))
+                    if (string.IsNullOrEmpty(reply))
                     {
                         throw new Exception("请检查服务器是否正常！");
                     }
                 }
-                result = str;
+                result = reply;
             }
             catch (Exception error)
             {
                 // Every failure, including a failed login, is shown in a dialog and null is
                 // returned instead of throwing.
-                string text = error.Message;
-                Utilities.MsgBox(text);
+                Utilities.MsgBox(error.Message);
                 result = null;
             }
             return result;
@@ -671,12 +660,12 @@ namespace CyreTro
         {
             NetUtil netUtil = new NetUtil();
             netUtil.OnUploadProcess += up;
-            string text = string.Empty;
-            string textAuto = string.Empty;
+            string errCode = string.Empty;
+            string errMsg = string.Empty;
 
             // A failed login here only shows a message and the upload still goes ahead. An
             // expired-session reply is handled by the retry below.
-            if (!AppInstance.IsLogin && !Login.LoginForRemote(ref text, ref textAuto))
+            if (!AppInstance.IsLogin && !Login.LoginForRemote(ref errCode, ref errMsg))
             {
                 System.Windows.Forms.MessageBox.Show("远程登录失败！", "提示", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
             }
@@ -684,22 +673,22 @@ namespace CyreTro
             SingleToken token = GetToken();
             // The timeout of 1200000 ms is 20 minutes. A null reply is treated like an expired
             // session.
-            string text2 = netUtil.PostForm(url, items, AppInstance.Cookie, null, Encoding.UTF8, 1200000, token);
-            if (text2 == null || text2.IndexOf("login") > -1 || text2.IndexOf("无效的口令") > -1)
+            string reply = netUtil.PostForm(url, items, AppInstance.Cookie, null, Encoding.UTF8, 1200000, token);
+            if (reply == null || reply.IndexOf("login") > -1 || reply.IndexOf("无效的口令") > -1)
             {
                 AppInstance.TokenCode = null;
                 AppInstance.SysSignNo = null;
                 token.SysTag = null;
                 token.TokenCode = null;
-                if (!Login.LoginForRemote(ref text, ref textAuto))
-                    throw new Exception(textAuto);
+                if (!Login.LoginForRemote(ref errCode, ref errMsg))
+                    throw new Exception(errMsg);
                 token = GetToken();
-                text2 = netUtil.PostForm(url, items, AppInstance.Cookie, null, Encoding.UTF8, 1200000, token);
-                if (string.IsNullOrEmpty(text2)) throw new Exception("请检查服务器是否正常！");
+                reply = netUtil.PostForm(url, items, AppInstance.Cookie, null, Encoding.UTF8, 1200000, token);
+                if (string.IsNullOrEmpty(reply)) throw new Exception("请检查服务器是否正常！");
             }
-            if (string.IsNullOrEmpty(text2))
+            if (string.IsNullOrEmpty(reply))
                 return null;
-            return text2;
+            return reply;
         }
 
         /// <summary>

@@ -68,38 +68,34 @@ namespace CyreTro.DB
 
                 if (executeType == "query")
                 {
-                    WebAPIResult_Table redisWebAPIResult = (WebAPIResult_Table)JsonHelper.DeSerialize(resultData, typeof(WebAPIResult_Table));
-                    if (redisWebAPIResult == null)
+                    WebAPIResult_Table tableResult = (WebAPIResult_Table)JsonHelper.DeSerialize(resultData, typeof(WebAPIResult_Table));
+                    if (tableResult == null)
                     {
                         LastDBErrorInfo = "获取数据失败！";
                         return false;
                     }
 
-                    if (!"OK".Equals(redisWebAPIResult.status))
+                    if (!"OK".Equals(tableResult.status))
                     {
-                        LastDBErrorInfo = redisWebAPIResult.message;
+                        LastDBErrorInfo = tableResult.message;
                         return false;
                     }
 
                     ds = new DataSet();
-                    ds.Tables.Add(redisWebAPIResult.rows.Copy());
+                    ds.Tables.Add(tableResult.rows.Copy());
 
                     if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
                     {
                         if (blobColName != null && blobColName.Length > 0)
                         {
                             ds.Tables[0].Columns.Add(blobColName + "_", typeof(byte[]));
-                            int iNum = 0;
-                            byte[] bytes = new byte[] { };
                             foreach (DataRow dr in ds.Tables[0].Rows)
                             {
                                 if (dr[blobColName] == System.DBNull.Value)
                                 {
                                     continue;
                                 }
-                                iNum++;
-                                bytes = Base64Helper.Decrypt(dr[blobColName].ToString());
-                                dr[blobColName + "_"] = bytes;
+                                dr[blobColName + "_"] = Base64Helper.Decrypt(dr[blobColName].ToString());
                             }
 
                             ds.Tables[0].Columns.Remove(blobColName);
