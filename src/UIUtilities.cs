@@ -77,7 +77,6 @@ namespace CyreTro
         /// <returns>是否登陆成功</returns>
         public static bool SystemLogin()
         {
-            bool isSucced = false;
             // When already signed in, nothing runs and the final return gives true without raising
             // OnLoginCompleted.
             if (!AppInstance.IsLogin)
@@ -119,15 +118,13 @@ namespace CyreTro
                             {
                                 Utilities.MsgBox(ex.Message);
                                 AppInstance.IsLogin  = false;
-                                isSucced = false;
-                                return isSucced;
+                                return false;
                             }
                         }
                         else
                         {
                             Utilities.MsgBox(Internationalize.GetResourceString("ERR_LOGINFAIL"));
-                            isSucced = false;
-                            return isSucced;
+                            return false;
                         }
                     }
                 }
@@ -144,12 +141,12 @@ namespace CyreTro
         /// 初始化构图组菜单
         /// </summary>
         /// <param name="items"></param>
-        /// <param name="even"></param>
-        public static void InitComposeGroupMenu(ToolStripItemCollection items, EventHandler even)
+        /// <param name="handler"></param>
+        public static void InitComposeGroupMenu(ToolStripItemCollection items, EventHandler handler)
         {
             var data = DataBufferUtilities.LoadComposeGroupData();
             if (data == null) return;
-            LoadComposeGroup(items, data, even);
+            LoadComposeGroup(items, data, handler);
         }
 
         /// <summary>
@@ -157,7 +154,7 @@ namespace CyreTro
         /// </summary>
         /// <param name="items"></param>
         /// <param name="data"></param>
-        private static void LoadComposeGroup(ToolStripItemCollection items, DataTable data, EventHandler even)
+        private static void LoadComposeGroup(ToolStripItemCollection items, DataTable data, EventHandler handler)
         {
             if(data == null || data.Rows.Count ==0)return;
             ToolStripMenuItem childItem;
@@ -168,7 +165,7 @@ namespace CyreTro
                 // instead of a real id.
                 childItem.Text = row["COMPOSE_GROUP_NAME"] == DBNull.Value ? "无" : row["COMPOSE_GROUP_NAME"].ToString();
                 childItem.Tag = row["COMPOSE_GROUP_ID"] == DBNull.Value ? "无" : row["COMPOSE_GROUP_ID"].ToString();
-                childItem.Click += even;
+                childItem.Click += handler;
                 items.Add(childItem);
             }
         }
@@ -180,12 +177,12 @@ namespace CyreTro
         /// 初始化目录菜单
         /// </summary>
         /// <param name="items"></param>
-        /// <param name="even"></param>
-        public static void InitCatalogMenu(ToolStripItemCollection items,  EventHandler even)
+        /// <param name="handler"></param>
+        public static void InitCatalogMenu(ToolStripItemCollection items,  EventHandler handler)
         {
             var data = DataBufferUtilities.LoadCatalogData();
             if (data == null) return;
-            LoadCatalogMenu(items, data, null,even);
+            LoadCatalogMenu(items, data, null,handler);
         }
 
         /// <summary>
@@ -194,7 +191,7 @@ namespace CyreTro
         /// <param name="items"></param>
         /// <param name="catalogNo"></param>
         /// <param name="data"></param>
-        private static void LoadCatalogMenu(ToolStripItemCollection items,  DataTable data, string catalogNo, EventHandler even)
+        private static void LoadCatalogMenu(ToolStripItemCollection items,  DataTable data, string catalogNo, EventHandler handler)
         {
             DataRow[] parentRows = null;
             if (string.IsNullOrEmpty(catalogNo))
@@ -217,12 +214,12 @@ namespace CyreTro
                 childItem = new ToolStripMenuItem();
                 childItem.Text = row["ZH_CN"] == DBNull.Value ? "无" : row["ZH_CN"].ToString();
                 childItem.Tag = row["CATALOG_ID"] == DBNull.Value ? "无" : row["CATALOG_ID"].ToString();
-                childItem.Click += even;
+                childItem.Click += handler;
                 items.Add(childItem);
                 // Recursion has no depth limit or cycle check. A row whose CATALOG_NO matches its
                 // own PARENT_CATALOG_NO recurses without end. A null CATALOG_NO becomes "无", so
                 // child rows whose parent is literally "无" would attach under it.
-                LoadCatalogMenu(childItem.DropDownItems, data, row["CATALOG_NO"] == DBNull.Value ? "无" : row["CATALOG_NO"].ToString(),even);
+                LoadCatalogMenu(childItem.DropDownItems, data, row["CATALOG_NO"] == DBNull.Value ? "无" : row["CATALOG_NO"].ToString(),handler);
             }
         }
 

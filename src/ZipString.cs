@@ -17,15 +17,11 @@ namespace CyreTro
         /// <returns></returns>
         public static string CompressString(string str)
         {
-            byte[] bytes;
-            string result;
-
             // "・" is swapped for "·" before GBK encoding. DecompressString does not undo this, so
             // a round trip returns "·" where the input had "・".
             str = str.Replace("・", "·");
-            bytes = Encoding.GetEncoding("gbk").GetBytes(str);
-            result = ByteToHexStr(GZipCompress(bytes));
-            return result;
+            byte[] bytes = Encoding.GetEncoding("gbk").GetBytes(str);
+            return ByteToHexStr(GZipCompress(bytes));
         }
 
         /// <summary>
@@ -35,17 +31,10 @@ namespace CyreTro
         /// <returns></returns>
         public static string DecompressString(string str)
         {
-
-            byte[] bytes;
-            byte[] des;
-            string result;
-
             // Expects hex as written by CompressString. Convert.ToByte with base 16 reads upper or
             // lower case digits.
-            bytes = StrToHexByte(str);
-            des = DecompressBytes(bytes);
-            result = Encoding.GetEncoding("gbk").GetString(des);
-            return result;
+            byte[] bytes = StrToHexByte(str);
+            return Encoding.GetEncoding("gbk").GetString(DecompressBytes(bytes));
         }
 
 
@@ -139,14 +128,10 @@ namespace CyreTro
 
         public static int IntToBitConverter(int num)
         {
-            int result;
-
             // BitConverter.GetBytes and ToInt32 use the same byte order, so this returns num
             // unchanged.
-            int i = num;
-            byte[] bit = BitConverter.GetBytes(i);
-            result = BitConverter.ToInt32(bit, 0);
-            return result;
+            byte[] bit = BitConverter.GetBytes(num);
+            return BitConverter.ToInt32(bit, 0);
         }
 
 
@@ -159,7 +144,6 @@ namespace CyreTro
         public static string StringToHexString(string s, Encoding encode, string spanString)
         {
             byte[] b = encode.GetBytes(s);//按照指定编码将string编程字节数组
-            string result;
             string hexResult = string.Empty;
             for (int i = 0; i < b.Length; i++)//逐字节变为16进制字符，以分隔符隔开
             {
@@ -168,8 +152,7 @@ namespace CyreTro
                 hexResult += Convert.ToString(b[i], 16) + spanString;
             }
 
-            result = hexResult;
-            return result;
+            return hexResult;
         }
 
         /// <summary>
@@ -180,7 +163,6 @@ namespace CyreTro
         /// <returns></returns>
         public static string HexStringToString(string hs, Encoding encode)
         {
-            string result;
             string str = "";
             // For odd-length input the final single character is ignored.
             byte[] b = new byte[hs.Length / 2];
@@ -191,8 +173,7 @@ namespace CyreTro
                 b[i] = Convert.ToByte(str, 16);
             }
             //按照指定编码将字节数组变为字符串
-            result = encode.GetString(b);
-            return result;
+            return encode.GetString(b);
         }
 
 
