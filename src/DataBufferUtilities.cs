@@ -104,8 +104,8 @@ namespace CyreTro
             // The current language enum's name is used as a column name, so it must equal a column
             // of the dictionary query, such as ZH_CN or EN_US. The value is then compared against
             // the text in that language.
-            string str = Internationalize.Language().ToString();
-            DataRow[] dataRowArray = _dictionary.Tables[0].Select("DATADIC_NO LIKE '" + no + "%' AND " + str + " = '" + value + "'");
+            string language = Internationalize.Language().ToString();
+            DataRow[] dataRowArray = _dictionary.Tables[0].Select("DATADIC_NO LIKE '" + no + "%' AND " + language + " = '" + value + "'");
             string result = null;
             if (dataRowArray != null && dataRowArray.Length != 0)
                 result = dataRowArray[0]["CODE_PREFIX"].ToString();
@@ -164,10 +164,10 @@ namespace CyreTro
             if (_dictionary == null)
                 return 0;
             DataRow[] dataRowArray = _dictionary.Tables[0].Select("DATADIC_NO = '" + no + "'");
-            int num = 0;
+            int sort = 0;
             if (dataRowArray != null && dataRowArray.Length != 0)
-                num = int.Parse(dataRowArray[0]["ORDER_BY"].ToString());
-            return num;
+                sort = int.Parse(dataRowArray[0]["ORDER_BY"].ToString());
+            return sort;
         }
 
         /// <summary>
@@ -182,14 +182,14 @@ namespace CyreTro
             LoadDictionary();
             if (_dictionary == null)
                 return 0;
-            string str = Internationalize.Language().ToString();
+            string language = Internationalize.Language().ToString();
             // The lookup combines a prefix match on DATADIC_NO with the current-language text. The
             // first row in load order supplies the sort value.
-            DataRow[] dataRowArray = _dictionary.Tables[0].Select("DATADIC_NO LIKE '" + no + "%' AND " + str + " = '" + value + "'");
-            int num = 0;
+            DataRow[] dataRowArray = _dictionary.Tables[0].Select("DATADIC_NO LIKE '" + no + "%' AND " + language + " = '" + value + "'");
+            int sort = 0;
             if (dataRowArray != null && dataRowArray.Length != 0)
-                num = int.Parse(dataRowArray[0]["ORDER_BY"].ToString());
-            return num;
+                sort = int.Parse(dataRowArray[0]["ORDER_BY"].ToString());
+            return sort;
         }
 
         /// <summary>
@@ -253,10 +253,10 @@ namespace CyreTro
             // The first row in CATALOG_NO order is used. The result is null when the cache is
             // empty or the number is not found.
             DataRow[] dataRowArray = _catalog.Tables[0].Select("CATALOG_NO = '" + no + "'");
-            string str = null;
+            string result = null;
             if (dataRowArray != null && dataRowArray.Length != 0)
-                str = dataRowArray[0]["CATALOG_ID"].ToString();
-            return str;
+                result = dataRowArray[0]["CATALOG_ID"].ToString();
+            return result;
         }
 
         /// <summary>
