@@ -498,7 +498,7 @@ namespace CyreTro
                 // zero digits.
                 if (mac.Length == 0) continue;
                 if (mac.StartsWith("00000000000000")) continue;
-                macs.Add(ni.GetPhysicalAddress().ToString());
+                macs.Add(mac);
             }
             return macs;
         }
