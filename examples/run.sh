@@ -5,6 +5,7 @@
 set -e
 cd "$(dirname "$0")/.."
 dotnet build examples/Example -v q -nologo
+dotnet build stubs/Server -v q -nologo
 out=examples/Example/bin/Debug/net48
 server=stubs/Server/bin/Debug/net48
 mkdir -p run
