@@ -544,9 +544,8 @@ namespace CyreTro
             SingleToken token = GetToken();
             string returnValue = string.Empty;
             if (string.IsNullOrEmpty(contentType))
-                returnValue = NetUtil.PostData(url, data, encoding, ref AppInstance.Cookie, "application/x-www-form-urlencoded", postMethod, timeOut, token);
-            else
-                returnValue = NetUtil.PostData(url, data, encoding, ref AppInstance.Cookie, contentType, postMethod, timeOut, token);
+                contentType = "application/x-www-form-urlencoded";
+            returnValue = NetUtil.PostData(url, data, encoding, ref AppInstance.Cookie, contentType, postMethod, timeOut, token);
             // An empty response throws, so callers never receive an empty string.
             if (string.IsNullOrEmpty(returnValue))
             {
@@ -568,10 +567,7 @@ namespace CyreTro
                     throw new Exception(errMsg);
                 }
                 token = GetToken();
-                if (string.IsNullOrEmpty(contentType))
-                    returnValue = NetUtil.PostData(url, data, encoding, ref AppInstance.Cookie, "application/x-www-form-urlencoded", postMethod, timeOut, token);
-                else
-                    returnValue = NetUtil.PostData(url, data, encoding, ref AppInstance.Cookie, contentType, postMethod, timeOut, token);
+                returnValue = NetUtil.PostData(url, data, encoding, ref AppInstance.Cookie, contentType, postMethod, timeOut, token);
                 if (string.IsNullOrEmpty(returnValue))
                 {
                     throw new Exception("请检查服务器是否正常！");
